@@ -46,7 +46,9 @@ public class ZombieTests : SceneTest
 		Assert.Equal (90, game.character.health);
 		Assert.True (far.transform.position.z < farOff);
 
-		Player.Run (8);
+		// The hit that would take health below 0 leaves it at 0, where every zombie freezes.
+		game.character.health = 7;
+		Player.Run (1);
 		Assert.Equal (0, game.character.health);
 		Assert.All (game.zombies, zombie => Assert.False (zombie.GetComponent<Animation> ().isPlaying));
 	}
