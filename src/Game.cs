@@ -18,7 +18,7 @@ public class Game : MonoBehaviour {
 	void Start ()
 	{
 		killed = transform.Find ("killed").GetComponent<Text> ();
-		for (int i = 0; i < spawnPoints.childCount; i++) 
+		for (int i = 0; i < spawnPoints.childCount; i++)
 		{
 			Zombie zombie = zombiePrefab.CreateZombie (character, this);
 			zombie.transform.position = spawnPoints.GetChild (i).position;
@@ -31,7 +31,7 @@ public class Game : MonoBehaviour {
 	{
 		// A destroyed zombie compares equal to null and leaves the list.
 		zombies.RemoveAll (zombie => zombie == null);
-		foreach (Zombie zombie in zombies) 
+		foreach (Zombie zombie in zombies)
 		{
 			zombie.updateZombie ();
 		}
