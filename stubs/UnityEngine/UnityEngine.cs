@@ -49,7 +49,7 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad (Object target) => ((GameObject)target).kept = true;
 
-		public static T FindObjectOfType<T> () where T : Object => Player.objects.SelectMany (o => o.components).OfType<T> ().FirstOrDefault ();
+		public static T FindObjectOfType<T> () where T : Object => Player.All<T> ().FirstOrDefault ();
 	}
 
 	public class GameObject : Object
@@ -130,7 +130,7 @@ namespace UnityEngine
 		internal static readonly List<Routine> routines = new List<Routine> ();
 		static double now;
 
-		static IEnumerable<T> All<T> () => objects.SelectMany (o => o.components).OfType<T> ().ToList ();
+		internal static IEnumerable<T> All<T> () => objects.SelectMany (o => o.components).OfType<T> ().ToList ();
 
 		// A prefab stays outside the scene: never started, only copied by Instantiate.
 		public static void Prefab (GameObject prefab) => objects.Remove (prefab);
