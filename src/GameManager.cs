@@ -158,10 +158,10 @@ public class GameManager : MonoBehaviour {
 		// URL then fits inside a JavaScript string literal.
 		string escapedUrl = url == null ? null : url.Replace("\\", "\\\\").Replace("\"", "\\\"");
 		// Both branches change the parent window's location, which only has an effect in a browser
-		// build.
+		// build; mobile builds open the URL.
 		if (_platform == Platform.WebFacebook) {
 			Application.ExternalEval("window.parent.location.href = \"" + escapedUrl + "\"");
-		} else if (_overrideNavigation) {
+		} else if (_overrideNavigation && _platform == Platform.Web) {
 			Application.ExternalEval("window.parent.location.href = \"" + escapedUrl + "\"");
 		} else {
 			Application.OpenURL(url);

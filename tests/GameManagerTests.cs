@@ -42,9 +42,14 @@ public class LinkTests : SceneTest
 	public void LinksSetTheParentLocationWithTheUrlEscaped ()
 	{
 		GameManager manager = GameManager.instance;
+		Set (manager, "_platform", GameManager.Platform.Web);
 		Set (manager, "_siteURL", @"http://studio.example/a""b\c");
 		manager.goToSite ();
-		Assert.Equal (@"ExternalEval: window.parent.location.href = ""http://studio.example/a\""b\\c""", log.ToString ().Trim ());
+		Set (manager, "_overrideNavigation", false);
+		manager.goToSite ();
+		Assert.Equal (new[] {
+			@"ExternalEval: window.parent.location.href = ""http://studio.example/a\""b\\c""",
+			@"OpenURL: http://studio.example/a""b\c" }, log.ToString ().Trim ().Split (System.Environment.NewLine));
 	}
 
 	[Fact]
@@ -64,7 +69,6 @@ public class LinkTests : SceneTest
 	public void RateOpensThePlatformsStore ()
 	{
 		GameManager manager = GameManager.instance;
-		Set (manager, "_overrideNavigation", false);
 		manager.rateURL ();
 		Set (manager, "_platform", GameManager.Platform.MobileIOS);
 		manager.rateURL ();
