@@ -80,33 +80,33 @@ public class Zombie : MonoBehaviour {
 
 	public void playAnimation(Animations anim)
 	{
-		string n = string.Empty;
+		string clip = string.Empty;
 		switch (anim) 
 		{
 		case Animations.IDLE:
 			// Each state sets the agent speed with its clip; SHOT leaves the speed unchanged so a
 			// flinch keeps the current movement.
 			agent.speed = 0;
-			n = idles[Random.Range(0,idles.Length)];
+			clip = idles[Random.Range(0,idles.Length)];
 			break;
 		case Animations.WALK:
 			agent.speed = 0.2f;
-			n = walk[Random.Range(0,walk.Length)];
+			clip = walk[Random.Range(0,walk.Length)];
 			break;
 		case Animations.RUN:
 			agent.speed = 1f;
-			n = run[Random.Range(0,run.Length)];
+			clip = run[Random.Range(0,run.Length)];
 			break;
 		case Animations.ATTACK:
 			agent.speed = 0;
-			n = attack[Random.Range(0,attack.Length)];
+			clip = attack[Random.Range(0,attack.Length)];
 			break;
 		case Animations.DEAD:
 			agent.speed = 0;
-			n = dead[Random.Range(0,dead.Length)];
+			clip = dead[Random.Range(0,dead.Length)];
 			break;
 		case Animations.SHOT:
-			n = shot[Random.Range(0,shot.Length)];
+			clip = shot[Random.Range(0,shot.Length)];
 			break;
 		}
 
@@ -114,7 +114,7 @@ public class Zombie : MonoBehaviour {
 		// clip that was playing.
 		if (anim != Animations.SHOT) 
 		{
-			previous = n;
+			previous = clip;
 		}
 
 		if (anim == Animations.SHOT) 
@@ -126,7 +126,7 @@ public class Zombie : MonoBehaviour {
 			StartCoroutine(waitForDeath());
 		}
 
-		anm.CrossFade(n);
+		anm.CrossFade(clip);
 	}
 
 	IEnumerator waitForShot()

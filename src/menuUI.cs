@@ -10,7 +10,7 @@ public class menuUI : MonoBehaviour {
 	private Text overall;
 	private Transform loadingUI;
 	private Transform menuUi;
-	private Button menu;
+	private Button startButton;
 
 	public Transform zombieCont;
 
@@ -20,11 +20,11 @@ public class menuUI : MonoBehaviour {
 		GameManager.instance.Init ();
 		loadingUI = transform.Find ("Loading");
 		menuUi	  = transform.Find ("menu");
-		menu 	  = menuUi.Find ("start").GetComponent<Button> ();
+		startButton = menuUi.Find ("start").GetComponent<Button> ();
 
 		// The loading panel is shown before the blocking scene load so it stays on screen during
 		// the load.
-		menu.onClick.AddListener (() => 
+		startButton.onClick.AddListener (() => 
 		                          { 
 			showLoading();
 			Application.LoadLevel("Game");
